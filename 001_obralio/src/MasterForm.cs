@@ -321,7 +321,7 @@ namespace obralio
             // Show in_strComment.
             switch (in_Result)
             {
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_STOPPED:
+                case Mb86H55reb.AsyncEventResult.OperationComplete:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
 
                     // If hd_player is restart run. The for is stop state. The start is run state.
@@ -330,31 +330,30 @@ namespace obralio
                         MasterForm_SetScreenMode(in_iChipNo, iCardIndex, iDeviceIndex, frmMain.ScreenMode.Operating);
                     }
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_SUSPENDED:
+                case Mb86H55reb.AsyncEventResult.HdmiCableStatusChanged:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_RESUMED:
+                case Mb86H55reb.AsyncEventResult.OperationCompleteAutoStop:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_VIDEO_UNDERFLOW:
+                case Mb86H55reb.AsyncEventResult.OperationCancel:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
-                    // Underflow returns the row to Idle, so Setting and Start are enabled again
-                    // and Stop is disabled.
+                    // A finished cancel (the board's reset) returns the row to Idle, so Setting
+                    // and Start are enabled again and Stop is disabled.
                     MasterForm_SetScreenMode(in_iChipNo, iCardIndex, iDeviceIndex, frmMain.ScreenMode.Idle);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_VIDEO_CALL_MISSING:
+                case Mb86H55reb.AsyncEventResult.OperationCompleteStop:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_EOS_VIDEO_COMPLETED:
+                case Mb86H55reb.AsyncEventResult.SeriousError:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
-                    // End of stream is shown as SeriousError, which leaves only Stop and Reboot
-                    // enabled.
+                    // A serious error leaves only Stop and Reboot enabled.
                     MasterForm_SetScreenMode(in_iChipNo, iCardIndex, iDeviceIndex, frmMain.ScreenMode.SeriousError);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_ADJUST_DRC_ERROR:
+                case Mb86H55reb.AsyncEventResult.Warning:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_NORMAL:
+                case Mb86H55reb.AsyncEventResult.OperationContinue:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     // Skips the call when already Processing, so repeated normal reports leave the
                     // controls as they are.
@@ -363,7 +362,7 @@ namespace obralio
                         MasterForm_SetScreenMode(in_iChipNo, iCardIndex, iDeviceIndex, frmMain.ScreenMode.Processing);
                     }
                     break;
-                case Mb86H55reb.AsyncEventResult.ASYNC_EVENT_RESULT_WARNING:
+                case Mb86H55reb.AsyncEventResult.AudioStatusChanged:
                     MasterForm_DispMessage(in_iChipNo, in_strComment);
                     break;
             }

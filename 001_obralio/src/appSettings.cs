@@ -23,7 +23,7 @@ namespace obralio
 
         public AppSettings()
         {
-            int l = Application.UserAppDataPath.LastIndexOf('\\');
+            int l = Application.UserAppDataPath.LastIndexOf(Path.DirectorySeparatorChar);
             // Cuts the last path segment so the file sits in the parent folder of the per-version
             // data path, shared across versions.
             FileNameOfApSetting = Application.UserAppDataPath.Substring(0, l);

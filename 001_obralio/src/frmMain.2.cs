@@ -38,17 +38,18 @@ namespace obralio
             }
 
             //BD下、ビデオフォーマットによって、60Hzが選べないように設定
-            if (mb86h55reb.profile == Mb86H55rebDll.Mb86H55reb.NORBETRAProfileEnum.BD)
+            if (mb86h55reb.profile == Mb86H55rebDll.Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD)
             {
-                // Under the BD profile, 1080i60 and 480p60 are refused. Format and frame are
-                // forced back to H.264 BP L1.1 / 480i60 before the bitrate lists are rebuilt, so
-                // the lists match the forced values and not the refused ones.
-                if (mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I60 ||
-                    mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480P60)
+                // Under the BD profile, the 60.00 Hz frames (60p and 60i) are refused. Format and
+                // frame are forced back to the library's defaults, 1920x1080 / 59.94i, before the
+                // bitrate lists are rebuilt, so the lists match the forced values and not the
+                // refused ones.
+                if (mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p ||
+                    mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60i)
                 {
                     ShowMsgBox("BD does not support 60Hz.", MessageBoxButtons.OK);
-                    mb86h55reb.h264VideoFormat = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L11;
-                    mb86h55reb.h264VideoFrame = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480I60;
+                    mb86h55reb.h264VideoFormat = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080;
+                    mb86h55reb.h264VideoFrame = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i;
 
                     // The combobox is moved to match the forced format and frame, so the screen
                     // and mb86h55reb agree.
@@ -63,7 +64,7 @@ namespace obralio
             switch (mb86h55reb.h264VideoFormat)
             {
                 #region エンコード解像度の最大/最小設定
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L11:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080:
                     CmbBoxCBR.Items.Clear();
                     CmbBoxVBRAvg.Items.Clear();
                     CmbBoxVBRPeak.Items.Clear();
@@ -71,9 +72,10 @@ namespace obralio
                     {
                         // For these frames the lists run from 6000 to 30000 in steps of 2000,
                         // which is 13 entries each.
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I60:
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_720P60:
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_576I50:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50p:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_11988p:
                             iMaximum = 30000;
                             iMinimum = 6000;
                             for (cbItem = iMinimum; cbItem <= iMaximum; cbItem += 2000)
@@ -85,9 +87,10 @@ namespace obralio
                             break;
                         // For these frames the lists run from 6000 to 24000 in steps of 2000,
                         // which is 10 entries each.
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480P60:
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480I60:
-                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_576P50:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60i:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i:
+                        case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p:
                             iMaximum = 24000;
                             iMinimum = 6000;
                             for (cbItem = iMinimum; cbItem <= iMaximum; cbItem += 2000)
@@ -99,11 +102,11 @@ namespace obralio
                             break;
                     }
                     break;
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L13:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1440x1080:
                     CmbBoxCBR.Items.Clear();
                     CmbBoxVBRAvg.Items.Clear();
                     CmbBoxVBRPeak.Items.Clear();
-                    // L1.3 puts 5000 first, then 6000 to 24000 in steps of 2000, which is 11
+                    // 1440x1080 puts 5000 first, then 6000 to 24000 in steps of 2000, which is 11
                     // entries each. The first entry is a string and the rest are ints. Both are
                     // read back through ToString below.
                     CmbBoxCBR.Items.Add("5000");
@@ -119,12 +122,12 @@ namespace obralio
                         CmbBoxVBRPeak.Items.Add(cbItem);
                     }
                     break;
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L2:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1280x720:
                     CmbBoxCBR.Items.Clear();
                     CmbBoxVBRAvg.Items.Clear();
                     CmbBoxVBRPeak.Items.Clear();
 
-                    // L2 runs from 4000 to 24000 in steps of 2000, which is 11 entries each.
+                    // 1280x720 runs from 4000 to 24000 in steps of 2000, which is 11 entries each.
                     iMaximum = 24000;
                     iMinimum = 4000;
                     for (cbItem = iMinimum; cbItem <= iMaximum; cbItem += 2000)
@@ -134,14 +137,14 @@ namespace obralio
                         CmbBoxVBRPeak.Items.Add(cbItem);
                     }
                     break;
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L3:
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_MPEG2ML:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x480:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x576:
 
                     CmbBoxCBR.Items.Clear();
                     CmbBoxVBRAvg.Items.Clear();
                     CmbBoxVBRPeak.Items.Clear();
 
-                    // L3 and MPEG2 ML run from 2000 to 10000 in steps of 2000, which is 5 entries
+                    // 720x480 and 720x576 run from 2000 to 10000 in steps of 2000, which is 5 entries
                     // each.
                     iMaximum = 10000;
                     iMinimum = 2000;
@@ -168,7 +171,7 @@ namespace obralio
                 #endregion
             }
             // CBR and average start at the lowest entry, and peak starts at the third entry. For
-            // example, with the 6000-based lists peak becomes 10000. With the L1.3 list it becomes
+            // example, with the 6000-based lists peak becomes 10000. With the 1440x1080 list it becomes
             // 6000, because 5000 sits at index 0.
             CmbBoxCBR.SelectedIndex = 0;
             CmbBoxVBRAvg.SelectedIndex = 0;
@@ -207,19 +210,19 @@ namespace obralio
             Mb86H55rebDll.Mb86H55reb.StreamRouteEnum[] Routes = (Mb86H55rebDll.Mb86H55reb.StreamRouteEnum[])cmbEncOutputRoute.Tag;
 
             //アウトプットファイルPATH
-            txtEncOutputFile.Visible = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            txtEncOutputFile.Visible = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             //アウトプットファイルREFボタン
-            btnEncOutputRef.Visible = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            btnEncOutputRef.Visible = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
             
             //ポーズボタン
-            tglPause.Enabled = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            tglPause.Enabled = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             //スライダー
-            pnlDecStart.Enabled = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            pnlDecStart.Enabled = Routes[cmbEncOutputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
             // For a route that is not a file, the start-position slider is reset to 0. A non-zero
             // start is used as a file offset when decoding begins.
-            if (Routes[cmbEncOutputRoute.SelectedIndex] != Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE)
+            if (Routes[cmbEncOutputRoute.SelectedIndex] != Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile)
             {
                 sldDecStart.Value = 0;
             }
@@ -260,7 +263,7 @@ namespace obralio
             mb86h55reb.h264AudioFormat = (Mb86H55rebDll.Mb86H55reb.AudioFormatEnum)CmbLists.Vals[cmbEncOutputAudioFormat.SelectedIndex];
             switch (mb86h55reb.h264AudioFormat)
             {
-                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.NORBETRA_AUDIO_FORMAT_MPEG1L2:
+                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.EnmAudioFmtMpeg1l2:
                     //ビットレートコンボに、MPEG1-L2を設定して出す
                     cmbEncOutputAudioBitrate.DataSource = AudioBitrateMpeg1L2Str;
                     // h264AudioBitrateCbrs keeps one remembered CBR per format: slot 0 MPEG1-L2,
@@ -270,7 +273,7 @@ namespace obralio
                     cmbEncOutputAudioBitrate.Visible = true;
                     pnlEncOutputAudioBitrateTxtVbr.Visible = false;
                     break;
-                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.NORBETRA_AUDIO_FORMAT_AC3:
+                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.EnmAudioFmtAc3:
                     //ビットレートコンボに、AC3を設定して出す
                     cmbEncOutputAudioBitrate.DataSource = AudioBitrateAc3Str;
                     SelectCombobox(cmbEncOutputAudioBitrate, mb86h55reb.h264AudioBitrateCbrs[1]);
@@ -278,13 +281,13 @@ namespace obralio
                     cmbEncOutputAudioBitrate.Visible = true;
                     pnlEncOutputAudioBitrateTxtVbr.Visible = false;
                     break;
-                // HE-AAC v1 uses the average/peak text boxes instead of the bitrate combobox.
-                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.NORBETRA_AUDIO_FORMAT_HE_AAC_V1:
+                // AAC uses the average/peak text boxes instead of the bitrate combobox.
+                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.EnmAudioFmtAac:
                     //ビットレートパネルに、VBRパネルを出す
                     pnlEncOutputAudioBitrateCmb.Visible = false;
                     pnlEncOutputAudioBitrateTxtVbr.Visible = true;
                     break;
-                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.NORBETRA_AUDIO_FORMAT_LPCM:
+                case Mb86H55rebDll.Mb86H55reb.AudioFormatEnum.EnmAudioFmtLpcm:
                     //ビットレートコンボに、LPCMを設定して出す
                     cmbEncOutputAudioBitrate.DataSource = AudioBitrateLpcmStr;
                     SelectCombobox(cmbEncOutputAudioBitrate, mb86h55reb.h264AudioBitrateCbrs[2]);
@@ -414,17 +417,17 @@ namespace obralio
             Mb86H55rebDll.Mb86H55reb.StreamRouteEnum[] Routes = (Mb86H55rebDll.Mb86H55reb.StreamRouteEnum[])cmbDecInputRoute.Tag;
 
             //アウトプットファイルPATH
-            txtDecInputFile.Visible = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            txtDecInputFile.Visible = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             //アウトプットファイルREFボタン
-            btnDecInputRef.Visible = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            btnDecInputRef.Visible = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             //ポーズボタン
-            tglPause.Enabled = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            tglPause.Enabled = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             //スライダー
-            pnlDecStart.Enabled = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
-            if (Routes[cmbDecInputRoute.SelectedIndex] != Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE)
+            pnlDecStart.Enabled = Routes[cmbDecInputRoute.SelectedIndex] == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
+            if (Routes[cmbDecInputRoute.SelectedIndex] != Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile)
             {
                 sldDecStart.Value = 0;
             }
@@ -485,14 +488,14 @@ namespace obralio
             }
 
             //BD下、ビデオフォーマットによって、60Hzが選べないように設定
-            if (mb86h55reb.profile == Mb86H55rebDll.Mb86H55reb.NORBETRAProfileEnum.BD)
+            if (mb86h55reb.profile == Mb86H55rebDll.Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD)
             {
-                if (mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I60 ||
-                    mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480P60)
+                if (mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p ||
+                    mb86h55reb.h264VideoFrame == Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60i)
                 {
                     ShowMsgBox("BD does not support 60Hz.", MessageBoxButtons.OK);
-                    mb86h55reb.h264VideoFormat = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_H264BP_L11;
-                    mb86h55reb.h264VideoFrame = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480I60;
+                    mb86h55reb.h264VideoFormat = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080;
+                    mb86h55reb.h264VideoFrame = Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i;
 
                     SelectVideoFormatCombobox(cmbDecInputVideoFormat,
                                               (int)mb86h55reb.h264VideoFormat,
@@ -500,13 +503,14 @@ namespace obralio
                 }
             }
 
-            // Sets the slider's top position, which always means 1x. HD frames get 4 steps (Pause,
-            // 1/20, 1/10, 1/5, 1x). Other frames get 5, adding one step below 1x.
+            // Sets the slider's top position, which always means 1x. The 60p, 59.94p and 50p
+            // frames get 4 steps (Pause, 1/20, 1/10, 1/5, 1x). Other frames get 5, adding one
+            // step below 1x.
             switch (mb86h55reb.h264VideoFrame)
             {
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I60:
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_720P60:
-                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_576I50:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p:
+                case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50p:
                     lblSpeed.Text = "Pause   1/20    1/10    1/5     1/1";
                     //1倍速で再生中に、フレームサイズを変更すると再生が止まるので0倍速に
                     if (sldSpeed.Value == sldSpeed.Maximum)
@@ -645,7 +649,7 @@ namespace obralio
 
                 tglDecode.Enabled = true;
                 // Pause is available only for the file route.
-                tglPause.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+                tglPause.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
                 pnlDecStart.Enabled = true;             //再生開始ポジション
                 pnlFirmFile.Enabled = true;
@@ -674,10 +678,10 @@ namespace obralio
             tabSettings.SelectedIndex = 1;      //Debugタブを切り替える
             long startFilePos = 0;
 
-            // File decoding starts only in the TTS format. Otherwise the toggle is reverted and
+            // File decoding starts only in the 188-byte format. Otherwise the toggle is reverted and
             // nothing starts.
-            if (mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE &&
-                mb86h55reb.h264TsFormat != Mb86H55rebDll.Mb86H55reb.NORBETRATsFormatEnum.TTS)
+            if (mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile &&
+                mb86h55reb.h264TsFormat != Mb86H55rebDll.Mb86H55reb.NORBETRATsFormatEnum.NORBETRAEnmTsFormat188)
             {
                 DispMessage("TS packet Pattern supports only 188 bytes.");
                 tglDecode.Checked = !tglDecode.Checked;
@@ -728,7 +732,7 @@ namespace obralio
             pnlDecStart.Enabled = !tglDecode.Checked;
             pnlFirmFile.Enabled = !tglDecode.Checked;
 
-            tglPause.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+            tglPause.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
 
             if (tglDecode.Checked)
             {
@@ -737,7 +741,7 @@ namespace obralio
                         typeof(obralio.Properties.Resources));
                 tglDecode.Image = ((System.Drawing.Image)(resources.GetObject("Stop")));
 
-                pnlSpeed.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.FILE;
+                pnlSpeed.Enabled = mb86h55reb.h264Route == Mb86H55rebDll.Mb86H55reb.StreamRouteEnum.EnmPortFile;
             }
             else
             {
@@ -780,9 +784,9 @@ namespace obralio
             tabSettings.SelectedIndex = 1;      //Debugタブを切り替える
             long startFilePos = 0;
 
-            // Pause also needs TTS. On refusal, both Pause and Decode toggles are reverted
+            // Pause also needs the 188-byte format. On refusal, both Pause and Decode toggles are reverted
             // together.
-            if (mb86h55reb.h264TsFormat != Mb86H55rebDll.Mb86H55reb.NORBETRATsFormatEnum.TTS)
+            if (mb86h55reb.h264TsFormat != Mb86H55rebDll.Mb86H55reb.NORBETRATsFormatEnum.NORBETRAEnmTsFormat188)
             {
                 DispMessage("TS packet Pattern supports only 188 bytes.");
                 tglPause.Checked = !tglPause.Checked;
@@ -794,7 +798,7 @@ namespace obralio
 
             // From the initial screen, Pause starts decoding directly in the paused state, using
             // the same start offset as Decode.
-            if (currentScreenMode == ScreenMode.Initial)
+            if (currentScreenMode == ScreenMode.Idle)
             {
                 if (sldDecStart.Value != 0)
                 {
@@ -892,26 +896,26 @@ namespace obralio
                     return;
                 case 1:
                     // 1/20倍速
-                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.SLOW_SPEED_1_20;
+                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.Speed20;
                     break;
                 case 2:
                     // 1/10倍速
-                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.SLOW_SPEED_1_10;
+                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.Speed10;
                     break;
                 case 3:
                     // 1/5倍速
-                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.SLOW_SPEED_1_5;
+                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.Speed5;
                     break;
                 // This is reached only when Maximum is 5 and the slider is at 4, the step just
                 // below 1x.
                 default:
-                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.SLOW_SPEED_1_2;
+                    speed = Mb86H55rebDll.Mb86H55reb.SlowSpeedEnum.Speed2_5;
                     break;
             }
 
             // The screen enters processing mode only when the slow request was accepted.
             asyncEventResult = mb86h55reb.Slow(speed);
-            if (asyncEventResult == Mb86H55rebDll.Mb86H55reb.AsyncEventResult.NORBETRA_ASYNC_EVENT_RESULT_OK)
+            if (asyncEventResult == Mb86H55rebDll.Mb86H55reb.AsyncEventResult.OperationContinue)
                 SetScreenMode(ScreenMode.Processing);
         }
 

@@ -9,10 +9,6 @@ namespace obralio
     public partial class frmMain
         : Form
     {
-        #region "Definition"
-        public delegate void Mb86H55rebEventHandler(short wInterruptKind, bool bShouldRestartFirm);
-        #endregion
-
         #region "Control Handler"
         private void cmbBoardSelection_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -486,19 +482,21 @@ namespace obralio
         public void MasterFormInitRun()
         {
             String saveFileName = mb86h55reb.h264FileName;
+            // Kept here: the stop below renames h264FileName after the output file box.
+            String tmpFileName = "Tmp." + this.miChipNo;
 
             tabSettings.SelectedIndex = 0;              // Encode
 
-            mb86h55reb.h264FileName = "Tmp." + this.miChipNo;
+            mb86h55reb.h264FileName = tmpFileName;
             this.tglEncode.Checked = true;
             this.tglEncode_Click(null, null);
             // The encode stays running for at least 32 ms before it is stopped.
             Thread.Sleep(32);
             this.tglEncode.Checked = false;
             this.tglEncode_Click(null, null);
-            if (File.Exists(mb86h55reb.h264FileName))
+            if (File.Exists(tmpFileName))
             {
-                File.Delete(mb86h55reb.h264FileName);
+                File.Delete(tmpFileName);
             }
             mb86h55reb.h264FileName = saveFileName;
         }
@@ -578,15 +576,16 @@ namespace obralio
             {
                 switch (mb86h55reb.h264VideoFormat)
                 {
-                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_1080P:
+                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080:
                         this.CmbBoxCBR.Items.Clear();
                         this.CmbBoxVBRAvg.Items.Clear();
                         this.CmbBoxVBRPeak.Items.Clear();
                         switch (mb86h55reb.h264VideoFrame)
                         {
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_24P:
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_25P:
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_30P:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50p:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_11988p:
                                 // 6000 to 30000 in steps of 2000 gives 13 entries per box.
                                 for (iItemLevel = 6000; iItemLevel <= 30000; iItemLevel += 2000)
                                 {
@@ -596,9 +595,10 @@ namespace obralio
                                     this.CmbBoxVBRPeak.Items.Add(iItemLevel);
                                 }
                                 break;
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_50P:
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_60P:
-                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_30PA:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60i:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i:
+                            case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p:
                                 // 6000 to 24000 in steps of 2000 gives 10 entries per box.
                                 for (iItemLevel = 6000; iItemLevel <= 24000; iItemLevel += 2000)
                                 {
@@ -611,7 +611,7 @@ namespace obralio
                         }
                         break;
 
-                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_720P:
+                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1440x1080:
                         this.CmbBoxCBR.Items.Clear();
                         this.CmbBoxVBRAvg.Items.Clear();
                         this.CmbBoxVBRPeak.Items.Clear();
@@ -628,7 +628,7 @@ namespace obralio
                         }
                         break;
 
-                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_480I:
+                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1280x720:
                         this.CmbBoxCBR.Items.Clear();
                         this.CmbBoxVBRAvg.Items.Clear();
                         this.CmbBoxVBRPeak.Items.Clear();
@@ -642,8 +642,8 @@ namespace obralio
                         }
                         break;
 
-                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_480P:
-                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_FORMAT_576P:
+                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x480:
+                    case Mb86H55rebDll.Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x576:
                         this.CmbBoxCBR.Items.Clear();
                         this.CmbBoxVBRAvg.Items.Clear();
                         this.CmbBoxVBRPeak.Items.Clear();
@@ -674,8 +674,8 @@ namespace obralio
                 this.CmbBoxVBRAvg.SelectedIndex = 0;
                 // Index 2 means each peak list must hold at least three items. Average takes index
                 // 0, the lowest entry, so peak >= average still holds. Examples: preview list
-                // gives peak 10000 over average 6000; 720P gives 8000 (5000, 6000, 8000);
-                // 480P/576P gives 6000.
+                // gives peak 10000 over average 6000; 1440x1080 gives 8000 (5000, 6000, 8000);
+                // 720x480/720x576 gives 6000.
                 this.CmbBoxVBRPeak.SelectedIndex = 2;
             // Values are written from the selected items directly as well, so the result does not
             // depend on the change handlers. Items may be strings or ints; ToString then int.Parse

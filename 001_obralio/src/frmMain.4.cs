@@ -59,57 +59,21 @@ namespace obralio {
 		}
 
 		/// <summary>
-		/// Maps a video format and frame value to a combobox index, because the list holds the
-		/// formats as consecutive groups. For example, on MB86H56 an Analog_Yc value with frame 2
-		/// selects index 3 + 2 = 5, and on MB86H55 an Sdi value with frame 3 selects index 0. A
-		/// format value not listed here leaves the current selection unchanged.
+		/// Selects the entry of the list in use (the H56 tables on an HDMI board with MB86H56
+		/// firmware, else the standard ones) whose format and frame are the given values. A pair
+		/// that the list does not hold leaves the current selection unchanged.
 		/// </summary>
 		private void SelectVideoFormatCombobox( ComboBox cmb, int fval, int rval ) {
-			if ( Mb86H55reb.SubsystemId == 0xFFFF ) { // HDMI board
-				if ( Mb86H55reb.FirmLSIVersion == 0x41 ) { // MB86H56
-					switch ( fval ) {
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Sdi:
-							cmb.SelectedIndex = rval;
-							break;
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Yc:
-							cmb.SelectedIndex = 3 + rval;
-							break;
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Rgb:
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Yc:
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Rgb:
-							cmb.SelectedIndex = 9 + rval;
-							break;
-					}
-				}
-				else {	// MB86H55
-					switch ( fval ) {
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Sdi:
-							cmb.SelectedIndex = rval - 3;
-							break;
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Yc:
-							cmb.SelectedIndex = rval;
-							break;
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Rgb:
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Yc:
-						case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Rgb:
-							cmb.SelectedIndex = 6 + rval;
-							break;
-					}
-				}
+			Mb86H55reb.NORBETRAVideoFormatEnum[] formats = H264VideoFormatEncEnms;
+			Mb86H55reb.NORBETRAVideoFrameEnum[] frames = H264VideoFrameEncEnms;
+			if ( Mb86H55reb.SubsystemId == 0xFFFF && Mb86H55reb.FirmLSIVersion == 0x41 ) { // HDMI board, MB86H56
+				formats = H264VideoFormatEncEnmsH56;
+				frames = H264VideoFrameEncEnmsH56;
 			}
-			else { // SDI board
-				switch ( fval ) {
-					case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Sdi:
-						cmb.SelectedIndex = rval - 3;
-						break;
-					case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Yc:
-						cmb.SelectedIndex = rval;
-						break;
-					case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Analog_Rgb:
-					case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Yc:
-					case ( int )Mb86H55reb.NORBETRAVideoFormatEnum.Digital_Rgb:
-						cmb.SelectedIndex = 6 + rval;
-						break;
+			for ( int i = 0; i < formats.Length; i++ ) {
+				if ( ( int )formats[i] == fval && ( int )frames[i] == rval ) {
+					cmb.SelectedIndex = i;
+					return;
 				}
 			}
 		}
@@ -190,15 +154,17 @@ namespace obralio {
 				r.XmlResolver = null;
 				XmlSerializer xs = new XmlSerializer( typeof( Mb86H55reb ) );
 				Mb86H55reb obj = ( Mb86H55reb )xs.Deserialize( r );
+				// The board of this window; without it the mode below is dropped.
+				obj.SetChipNo( miChipNo );
 
 				// The tab index is compared against the enum values. Any other index keeps the
 				// operation mode stored in the file.
 				switch ( tabpageIdx ) {
-					case ( int )Mb86H55reb.NORBETRAFuncModeEnum.Encoding:
-						obj.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.Encoding;
+					case ( int )Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeEnc:
+						obj.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeEnc;
 						break;
-					case ( int )Mb86H55reb.NORBETRAFuncModeEnum.Decoding:
-						obj.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.Decoding;
+					case ( int )Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeDec:
+						obj.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeDec;
 						break;
 				}
 				// Called after the mode is overridden, so the commit sees the mode of the selected
@@ -412,16 +378,16 @@ namespace obralio {
 
 		private void UpdateScreenAfterEvents( Mb86H55reb.AsyncEventResult result, string comment ) {
 			switch ( result ) {
-				case Mb86H55reb.AsyncEventResult.SearchAckFinished:
+				case Mb86H55reb.AsyncEventResult.OperationComplete:
 					DispMessage( comment );
 					if ( mb86h55reb.isStreamRunning ) // Escape because the mode is changed on Idle.
 						SetScreenMode( ScreenMode.Operating );
 					break;
-				case Mb86H55reb.AsyncEventResult.LockOff:
+				case Mb86H55reb.AsyncEventResult.HdmiCableStatusChanged:
 					DispMessage( comment );
 					mb86h55reb.Reset();
 					break;
-				case Mb86H55reb.AsyncEventResult.FilePlayFinished:
+				case Mb86H55reb.AsyncEventResult.OperationCompleteAutoStop:
 					DispMessage( comment );
 					// The repeat setting is captured when playback finishes and is used once the
 					// following CommandFinished event arrives.
@@ -432,7 +398,7 @@ namespace obralio {
 					}
 					mb86h55reb.Reset();
 					break;
-				case Mb86H55reb.AsyncEventResult.CommandFinished:
+				case Mb86H55reb.AsyncEventResult.OperationCancel:
 					DispMessage( comment );
 					SetScreenMode( ScreenMode.Idle );
 					// A repeat restart happens only when the message area is empty at this point.
@@ -446,23 +412,23 @@ namespace obralio {
 					// Cleared here so one finished command triggers at most one restart.
 					isRepeatOperation = false;
 					break;
-				case Mb86H55reb.AsyncEventResult.CommandIgnored:
+				case Mb86H55reb.AsyncEventResult.OperationCompleteStop:
 					DispMessage( comment );
 					break;
-				case Mb86H55reb.AsyncEventResult.CommandError:
+				case Mb86H55reb.AsyncEventResult.SeriousError:
 					DispMessage( comment );
 					SetScreenMode( ScreenMode.SeriousError );
 					break;
-				case Mb86H55reb.AsyncEventResult.RegisterFailed:
+				case Mb86H55reb.AsyncEventResult.Warning:
 					DispMessage( comment );
 					break;
-				case Mb86H55reb.AsyncEventResult.Success:
+				case Mb86H55reb.AsyncEventResult.OperationContinue:
 					DispMessage( comment );
 					if ( currentScreenMode != ScreenMode.Processing ) {
 						SetScreenMode( ScreenMode.Processing );
 					}
 					break;
-				case Mb86H55reb.AsyncEventResult.AudioStateChanged:
+				case Mb86H55reb.AsyncEventResult.AudioStatusChanged:
 					DispMessage( comment );
 					tglAudio.Checked = mb86h55reb.isAudioEnable;
 					break;
@@ -474,7 +440,7 @@ namespace obralio {
 
 			tabpageIdx = tabSettings.SelectedIndex;
 			// A decode restart only applies while the Decoding tab is shown.
-			if ( tabpageIdx != ( int )Mb86H55reb.NORBETRAFuncModeEnum.Decoding )
+			if ( tabpageIdx != ( int )Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeDec )
 				return;
 
 			tglDecode.Checked = isChecked;
@@ -484,17 +450,17 @@ namespace obralio {
 
 		private void SelectedTabPageEncode() {
 
-			mb86h55reb.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.Encoding;
+			mb86h55reb.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeEnc;
 
 			ShowInputRoute();
 
 			DataSrcAndVal dsv = ( DataSrcAndVal )cmbEncOutputAudioFormat.Tag;
 			SelectCombobox( cmbEncOutputAudioFormat, ( int )mb86h55reb.h264AudioFormat, dsv.Vals );
 
-			// Compress has no entry in the per-format bitrate list, so the list is only indexed
+			// AAC has no entry in the per-format bitrate list, so the list is only indexed
 			// for the other formats.
 			if ( mb86h55reb.h264AudioFormat !=
-				Mb86H55reb.AudioFormatEnum.Compress ) {
+				Mb86H55reb.AudioFormatEnum.EnmAudioFmtAac ) {
 				SelectCombobox( cmbEncOutputAudioBitrate, ( int )mb86h55reb.h264AudioBitrateCbrs[( int )mb86h55reb.h264AudioFormat] );
 			}
 
@@ -509,17 +475,17 @@ namespace obralio {
 			txtEncOutputFile.Text = mb86h55reb.h264FileName;
 			txtEncOutputFile.SelectAll();
 			txtEncOutputFile.ScrollToCaret();
-			txtEncOutputPidAudio.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Audio] );
-			txtEncOutputPidPcr.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Pcr] );
-			txtEncOutputPidPmt.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Pmt] );
-			txtEncOutputPidSit.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Sit] );
-			txtEncOutputPidVideo.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Video] );
+			txtEncOutputPidAudio.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidAudio] );
+			txtEncOutputPidPcr.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidPcr] );
+			txtEncOutputPidPmt.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidPmt] );
+			txtEncOutputPidSit.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidSit] );
+			txtEncOutputPidVideo.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidVideo] );
 			UpdateEncBitrateTxt();
 		}
 
 		private void SelectedTabPageDecode() {
 
-			mb86h55reb.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.Decoding;
+			mb86h55reb.operationMode = Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeDec;
 
 			DataSrcAndVal dsv = ( DataSrcAndVal )cmbDecInputAudioFormat.Tag;
 			SelectCombobox( cmbDecInputAudioFormat, ( int )mb86h55reb.h264AudioFormat, dsv.Vals );
@@ -531,11 +497,11 @@ namespace obralio {
 			txtDecInputFile.Text = mb86h55reb.h264FileName;
 			txtDecInputFile.SelectAll();
 			txtDecInputFile.ScrollToCaret();
-			txtDecInputPcr.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Pcr] );
-			txtDecInputPidAudio.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Audio] );
-			txtDecInputPidPmt.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Pmt] );
-			txtDecInputPidVideo.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Video] );
-			txtDecInputSit.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.NORBETRALogPidEnum.Sit] );
+			txtDecInputPcr.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidPcr] );
+			txtDecInputPidAudio.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidAudio] );
+			txtDecInputPidPmt.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidPmt] );
+			txtDecInputPidVideo.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidVideo] );
+			txtDecInputSit.Text = ToPidString( mb86h55reb.h264Pids[( int )Mb86H55reb.PidTypeEnum.EnmPidSit] );
 			cmbDecInputTsPacketFormat.SelectedIndex = ( int )mb86h55reb.h264TsFormat;
 		}
 
@@ -720,28 +686,28 @@ namespace obralio {
 
 		private void SetTsFormatbyAudioFormatAndFirmVersionAudioPart() {
 			switch ( mb86h55reb.h264AudioFormat ) {
-				case Mb86H55reb.AudioFormatEnum.Mpeg:
+				case Mb86H55reb.AudioFormatEnum.EnmAudioFmtMpeg1l2:
 					// For MPEG audio, only these firmware audio parts give DVB, and all others
 					// give BD.
 					if ( mb86h55reb.FirmVersionAudioPart == 0x801 ||
 						mb86h55reb.FirmVersionAudioPart == 0x804 ||
 						mb86h55reb.FirmVersionAudioPart == 0xC08 ) {
-						mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.DVB;
+						mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileDVB;
 					}
 					else {
 						// BD
-						mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.BD;
+						mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD;
 					}
 					break;
-				case Mb86H55reb.AudioFormatEnum.Lpcm:
-					mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.BD;
+				case Mb86H55reb.AudioFormatEnum.EnmAudioFmtLpcm:
+					mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD;
 					break;
 				default:
-					mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.DVB;
+					mb86h55reb.profile = Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileDVB;
 					break;
 			}
 
-			if ( mb86h55reb.profile == Mb86H55reb.NORBETRAProfileEnum.BD ) {
+			if ( mb86h55reb.profile == Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD ) {
 				txtEncTsFormat.Text = "BD";
 				txtDecTsFormat.Text = "BD";
 			}
@@ -750,11 +716,11 @@ namespace obralio {
 				txtDecTsFormat.Text = "DVB";
 			}
 
-			// A BD profile with F24 or F30 frames is refused by resetting both audio format lists
-			// to their first entry.
-			if ( mb86h55reb.profile == Mb86H55reb.NORBETRAProfileEnum.BD ) {
-				if ( mb86h55reb.h264VideoFrame == Mb86H55reb.NORBETRAVideoFrameEnum.F24 ||
-					mb86h55reb.h264VideoFrame == Mb86H55reb.NORBETRAVideoFrameEnum.F30 ) {
+			// A BD profile with a 60.00 Hz frame (60p or 60i) is refused by resetting both audio
+			// format lists to their first entry.
+			if ( mb86h55reb.profile == Mb86H55reb.NORBETRAProfileEnum.NORBETRAEnmProfileBD ) {
+				if ( mb86h55reb.h264VideoFrame == Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60p ||
+					mb86h55reb.h264VideoFrame == Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_60i ) {
 					ShowMsgBox( "BD does not support 60Hz.", MessageBoxButtons.OK );
 					cmbEncOutputAudioFormat.SelectedIndex = 0;
 					cmbDecInputAudioFormat.SelectedIndex = 0;

@@ -34,11 +34,12 @@ namespace obralio
             Processing,
             Operating,
             SeriousError,
+            DeviceDisabled,
             /// <summary>
-            /// This is the last member, so new modes appended here keep the existing numeric values
-            /// unchanged.
+            /// No board opened yet. This is the last member, so new modes appended here keep the
+            /// existing numeric values unchanged.
             /// </summary>
-            DeviceDisabled
+            NotConnect
         }
         #region //Delegate
 

@@ -19,12 +19,12 @@ namespace obralio
 	public partial class frmMain :  Form	// Form 継承クラス
 	{
         private static Mb86H55reb.StreamRouteEnum[] StreamRouteEnmsFS = {
-                        Mb86H55reb.StreamRouteEnum.DDR_TO_INT,
-                        Mb86H55reb.StreamRouteEnum.DDR_TO_FS,
-                        Mb86H55reb.StreamRouteEnum.FS_TO_INT,
-                        Mb86H55reb.StreamRouteEnum.FS_TO_FS,
-                        Mb86H55reb.StreamRouteEnum.ETH_TO_INT,
-                        Mb86H55reb.StreamRouteEnum.ETH_TO_FS };
+                        Mb86H55reb.StreamRouteEnum.EnmPortStreamport,
+                        Mb86H55reb.StreamRouteEnum.EnmPortFile,
+                        Mb86H55reb.StreamRouteEnum.EnmPortStreamport,
+                        Mb86H55reb.StreamRouteEnum.EnmPortFile,
+                        Mb86H55reb.StreamRouteEnum.EnmPortStreamport,
+                        Mb86H55reb.StreamRouteEnum.EnmPortFile };
 
         private static string[] StreamRouteH264StrFS = {
                         "DDR-INT",     "DDR-FS", "FS-INT", "FS-FS", "ETH-INT", "ETH-FS" };
@@ -34,20 +34,20 @@ namespace obralio
                             "1920x1080p 29.970fps", "1920x1080p 59.94fps", "1920x1080p 119.88fps" }; // For MB86H55/56
 
         private static Mb86H55reb.NORBETRAVideoFormatEnum[] H264VideoFormatEncEnmsH56 = new Mb86H55reb.NORBETRAVideoFormatEnum[] {
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_960X540P_30_FPS_IN_DDR3,
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1280X720P_60_FPS_IN_DDR3, 
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080I_30_FPS_IN_DDR3,
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_30_FPS_IN_DDR3, 
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_60_FPS_IN_DDR3,
-                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_120_FPS_IN_DDR3 }; // For MB86H55/56
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt960x540,
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1280x720, 
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080,
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080,
+                            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080 }; // For MB86H55/56
 
         private static Mb86H55reb.NORBETRAVideoFrameEnum[] H264VideoFrameEncEnmsH56 = new Mb86H55reb.NORBETRAVideoFrameEnum[] {
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_540P_30_FPS,
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_720P_60_FPS,
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I_30_FPS,
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_30_FPS,
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_60_FPS,
-                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_120_FPS }; // For MB86H55/56
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p,
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p,
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i,
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p,
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p,
+                            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_11988p }; // For MB86H55/56
 
         private static string[] NorbetraH264VideoFormatEncStr = {
 			"1920x1080p 59.94fps", "1920x1080i 50fps", "720x480i 59.94fps",
@@ -55,17 +55,17 @@ namespace obralio
 		};
 
         private static Mb86H55reb.NORBETRAVideoFormatEnum[] H264VideoFormatEncEnms = {
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_60_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080I_50_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_720X480I_60_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_720X576I_50_FPS_IN_DDR3, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x480, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x576, 
 		};
 
         private static Mb86H55reb.NORBETRAVideoFrameEnum[] H264VideoFrameEncEnms = {
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_60_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I_50_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480I_60_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_576I_50_FPS, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i, 
 		};
 
         private static string[] DecH264VideoFormatStrH56 = {
@@ -74,21 +74,21 @@ namespace obralio
 		};
 
         private static Mb86H55reb.NORBETRAVideoFormatEnum[] H264VideoFormatDecEnmsH56 = {
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_960X540P_30_FPS_IN_DDR3,
-            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1280X720P_60_FPS_IN_DDR3, 
-            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080I_30_FPS_IN_DDR3,
-            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_30_FPS_IN_DDR3, 
-            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_60_FPS_IN_DDR3,
-            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_120_FPS_IN_DDR3
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt960x540,
+            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1280x720, 
+            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080,
+            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080,
+            Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080
 		};
 
         private static Mb86H55reb.NORBETRAVideoFrameEnum[] H264VideoFrameDecEnmsH56 = {
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_540P_30_FPS,
-            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_720P_60_FPS,
-            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I_30_FPS,
-            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_30_FPS,
-            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_60_FPS,
-            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_120_FPS
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p,
+            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p,
+            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i,
+            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_2997p,
+            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p,
+            Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_11988p
 		};
 
         private static string[] DecH264VideoFormatStr = {
@@ -97,17 +97,17 @@ namespace obralio
 		};
 
         private static Mb86H55reb.NORBETRAVideoFormatEnum[] H264VideoFormatDecEnms = {
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080P_60_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_1920X1080I_50_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_720X480I_60_FPS_IN_DDR3, 
-			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRA_VIDEO_RESOLUTION_720X576I_50_FPS_IN_DDR3, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt1920x1080, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x480, 
+			Mb86H55reb.NORBETRAVideoFormatEnum.NORBETRAEnmVideoFmt720x576, 
 		};
 
         private static Mb86H55reb.NORBETRAVideoFrameEnum[] H264VideoFrameDecEnms = {
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080P_60_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_1080I_50_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_480I_60_FPS, 
-			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRA_VIDEO_FRAME_576I_50_FPS, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994p, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_5994i, 
+			Mb86H55reb.NORBETRAVideoFrameEnum.NORBETRAEnmVideoFrm_50i, 
 		};
 
 		private static string[]  VideoRateCtrlStr = { 
@@ -115,24 +115,11 @@ namespace obralio
 		};
 
 		/// <summary>
-		/// Pairs display names with stream type values by index; dataSrc and val must have the same
-		/// length.
-		/// </summary>
-		private class DataSrcAndVal {
-			public string [] dataSrc;
-			public int [] val;
-			public DataSrcAndVal(string []dataSrc, int []val) {
-				this.dataSrc = dataSrc;
-				this.val     = val;
-			}
-		};
-
-		/// <summary>
-		/// Stream types 0x11 and 0x10 are paired with their labels by position.
+		/// Each label is paired by position with the audio format it names: MPEG1-L2 and AAC.
 		/// </summary>
 		private static DataSrcAndVal[] AudioFormatH264s = {
-			new DataSrcAndVal(new string []{ "ITU-T H.222.0"      }, new int []{0x11}),
-			new DataSrcAndVal(new string []{ "ITU-T H.222.0(AAC)" }, new int []{0x10})
+			new DataSrcAndVal(new string []{ "ITU-T H.222.0"      }, new int []{(int)Mb86H55reb.AudioFormatEnum.EnmAudioFmtMpeg1l2}),
+			new DataSrcAndVal(new string []{ "ITU-T H.222.0(AAC)" }, new int []{(int)Mb86H55reb.AudioFormatEnum.EnmAudioFmtAac})
 		};
 
 		private static string[] AudioBitrateLpcmStr = {
@@ -170,7 +157,7 @@ namespace obralio
 		private bool	mbDirectShowEnabled = false;
         private bool mbIsMb86h55rebOpened = false;
 		private int		miCategory;
-		private Mb86H55rebEventHandler mb86h55rebEventHandler;
+		private Mb86H55rebEventHandler d;
         private IContainer components;
         private CheckBox tglEncode;
         private CheckBox tglDecode;
@@ -449,7 +436,7 @@ namespace obralio
                             // carry over from the board that saved it; h264FileName becomes e.g.
                             // h264(1).mpg for chip 1.
                             mb86h55reb.SetChipNo(miChipNo);
-                            mb86h55reb.operationMode = Mb86H55rebDll.Mb86H55reb.NORBETRAFuncModeEnum.NORBETRA_OPE_NORBETRA_PLAYER;
+                            mb86h55reb.operationMode = Mb86H55rebDll.Mb86H55reb.NORBETRAFuncModeEnum.NORBETRAEnmFuncModeDec;
                             mb86h55reb.CommitProperty();
                             mb86h55reb.ProductVersion = Application.ProductVersion;
                             mb86h55reb.h264FileName = "h264(" + miChipNo + ").mpg";
@@ -532,7 +519,7 @@ namespace obralio
 
             // 8051
             emRet = CPLDMan8051Version(miBusNo, ref iVersionTmp);
-            if (emRet != frmMain.CPLDManResult_T.NORBETRA_CPLD_SUCCESS)
+            if (emRet != frmMain.CPLDManResult_T.CPLD_RESULT_SUCCESS)
             {
                 LblVersion8051.Text += " N/A.";
             }
@@ -544,7 +531,7 @@ namespace obralio
 
             // CPLD
             emRet = CPLDManCPLDVersion(miBusNo, ref iVersionTmp);
-            if (emRet != frmMain.CPLDManResult_T.NORBETRA_CPLD_SUCCESS)
+            if (emRet != frmMain.CPLDManResult_T.CPLD_RESULT_SUCCESS)
             {
                 LblVersionCPLD.Text += " N/A.";
             }
@@ -555,7 +542,7 @@ namespace obralio
 
             // FPGA
             emRet = CPLDManFPGAVersion(miBusNo, ref iVersionTmp);
-            if (emRet != frmMain.CPLDManResult_T.NORBETRA_CPLD_SUCCESS)
+            if (emRet != frmMain.CPLDManResult_T.CPLD_RESULT_SUCCESS)
             {
                 LblVersionFPGA.Text += " N/A.";
             }

@@ -390,6 +390,7 @@ namespace Mb86H55rebDll
             NORBETRAEnmVideoFmt1280x720,
             NORBETRAEnmVideoFmt720x480,
             NORBETRAEnmVideoFmt720x576,
+            NORBETRAEnmVideoFmt960x540,
             EnmVideoNumofFmt
         };
         public enum NORBETRAVideoFrameEnum
@@ -400,6 +401,8 @@ namespace Mb86H55rebDll
             NORBETRAEnmVideoFrm_60i,
             NORBETRAEnmVideoFrm_5994i,  
             NORBETRAEnmVideoFrm_50i,    
+            NORBETRAEnmVideoFrm_2997p,
+            NORBETRAEnmVideoFrm_11988p,
             EnmVideoNumofFrm  
         };
         public enum NORBETRAVideoRateCtlEnum
@@ -458,6 +461,13 @@ namespace Mb86H55rebDll
             Speed5,
             Speed10,
             Speed20
+        };
+        public enum NORBETRAVersionTypeEnum
+        {
+            Major,
+            Minor,
+            Revision,
+            Release
         };
         public enum FirmVersionForAudioFormatEnum
         {
