@@ -64,5 +64,165 @@ namespace obralio.Tests
                 Close(win);
             }
         }
+
+        [Fact]
+        public void NoCardOrAnUnknownCategoryIsReported()
+        {
+            MasterForm win = Start("");
+            Assert.Contains("MasterForm: Capture card not found.", Messages(win));
+            Close(win);
+            win = Start("99:3:1:0");
+            Assert.Contains("Invalid card category.", Messages(win));
+            Assert.Contains("Device not found.", Messages(win));
+            Close(win);
+        }
+
+        [Fact]
+        public void SettingShowsThePlayerAndReadsTheSources()
+        {
+            frmMain.CPLDManInitialize();
+            frmMain.CPLDManOpen(3);
+            frmMain.CPLDManCodecVideoSrcSet(3, 1, 1);
+            frmMain.CPLDManTXVideoSrcSet(3, 0, 5);
+            MasterForm win = Start();
+            try
+            {
+                Button setting = Row<Button>(win, 1, "BtnSetting");
+                setting.PerformClick();
+                frmMain player = Row<frmMain>(win, 1, "PlayerForm");
+                Assert.True(player.Visible);
+                Assert.True(Row<Button>(win, 1, "BtnStart").Enabled);
+                Assert.Equal(1, Row<ComboBox>(win, 1, "CmbBoxVideoSource").SelectedIndex);
+                ComboBox tx = UI.Get<ComboBox>(Transmitter(win, 0, 0), "CmbBoxVideoSource");
+                Assert.True(tx.Enabled);
+                Assert.Equal(3, tx.SelectedIndex);
+                setting.PerformClick();
+                Assert.False(player.Visible);
+            }
+            finally
+            {
+                Close(win);
+            }
+        }
+
+        [Fact]
+        public void VideoSourceCombosSetTheCpld()
+        {
+            MasterForm win = Start();
+            try
+            {
+                Row<Button>(win, 0, "BtnSetting").PerformClick();
+                Row<ComboBox>(win, 0, "CmbBoxVideoSource").SelectedIndex = 1;
+                int value = -1;
+                frmMain.CPLDManCodecVideoSrcGet(3, 0, ref value);
+                Assert.Equal(1, value);
+                ComboBox tx = UI.Get<ComboBox>(Transmitter(win, 0, 0), "CmbBoxVideoSource");
+                tx.SelectedIndex = 2;
+                frmMain.CPLDManTXVideoSrcGet(3, 0, ref value);
+                Assert.Equal(4, value);
+                tx.SelectedIndex = 1;
+                frmMain.CPLDManTXVideoSrcGet(3, 0, ref value);
+                Assert.Equal(1, value);
+            }
+            finally
+            {
+                Close(win);
+            }
+        }
+
+        [Fact]
+        public void NonameTransmitterSourcesGoThroughOneToOne()
+        {
+            MasterForm win = Start("4:5:1:1");
+            try
+            {
+                Row<Button>(win, 0, "BtnSetting").PerformClick();
+                ComboBox tx = UI.Get<ComboBox>(Transmitter(win, 0, 0), "CmbBoxVideoSource");
+                Assert.Equal(8, tx.Items.Count);
+                tx.SelectedIndex = 6;
+                int value = -1;
+                frmMain.CPLDManTXVideoSrcGet(5, 0, ref value);
+                Assert.Equal(6, value);
+            }
+            finally
+            {
+                Close(win);
+            }
+        }
+
+        [Fact]
+        public void StartStopAndRebootDriveThePlayerAndTheRowFollows()
+        {
+            MasterForm win = Start();
+            string file = Path.Combine(Path.GetTempPath(), "obralio-master-" + Guid.NewGuid().ToString("N") + ".mpg");
+            try
+            {
+                Row<Button>(win, 0, "BtnSetting").PerformClick();
+                frmMain player = Row<frmMain>(win, 0, "PlayerForm");
+                UI.Pump(() => PlayerTests.Mode(player) == frmMain.ScreenMode.Idle);
+                Assert.True(UI.Type(UI.Get<TextBox>(player, "txtEncOutputFile"), file));
+                Assert.Equal(0, player.MasterFormOperationType());
+                Row<Button>(win, 0, "BtnStart").PerformClick();
+                Assert.True(UI.Pump(() => Row<Button>(win, 0, "BtnStop").Enabled && !Row<Button>(win, 0, "BtnStart").Enabled));
+                Assert.True(UI.Pump(() => PlayerTests.Mode(player) == frmMain.ScreenMode.Operating));
+                Assert.True(Row<bool>(win, 0, "bIsOperating"));
+                Row<Button>(win, 0, "BtnStop").PerformClick();
+                Assert.True(UI.Pump(() => Row<Button>(win, 0, "BtnStart").Enabled && !Row<Button>(win, 0, "BtnStop").Enabled));
+                Assert.True(new FileInfo(file).Length > 0);
+                Row<Button>(win, 0, "BtnReboot").PerformClick();
+                Assert.Equal(frmMain.ScreenMode.Processing, PlayerTests.Mode(player));
+                Assert.True(UI.Pump(() => PlayerTests.Mode(player) == frmMain.ScreenMode.Idle));
+            }
+            finally
+            {
+                Close(win);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TheMessageBoxShowsThePlayersEventsAndClears()
+        {
+            MasterForm win = Start();
+            try
+            {
+                Row<Button>(win, 0, "BtnSetting").PerformClick();
+                frmMain player = Row<frmMain>(win, 0, "PlayerForm");
+                UI.Pump(() => PlayerTests.Mode(player) == frmMain.ScreenMode.Idle);
+                UI.Type(UI.Get<TextBox>(player, "txtEncOutputFile"), "/nonexistent-dir/out.mpg");
+                Row<Button>(win, 0, "BtnStart").PerformClick();
+                Assert.True(UI.Pump(() => Messages(win).Contains("Device 0: It cannot access the H.264 stream file")));
+                UI.Get<Button>(win, "BtnMessageClear").PerformClick();
+                Assert.Equal("", Messages(win));
+            }
+            finally
+            {
+                Close(win);
+            }
+        }
+
+        [Fact]
+        public void ClosingReleasesTheCpldAndThePlayersAndSavesTheRecentFiles()
+        {
+            Environment.SetEnvironmentVariable("DEVICEMAN_CARDS", Cards);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 1500 };
+            MasterForm win = null;
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                win = (MasterForm)Application.OpenForms["MasterForm"];
+                win.Close();
+            };
+            timer.Start();
+            Program.appSetting.AddSettingFile("/tmp/closing-test.plyr");
+            typeof(Program).GetMethod("Main", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
+            Assert.True(win.IsDisposed);
+            Assert.Equal(frmMain.CPLDManResult_T.CPLD_RESULT_LIB_UNINITIALIZED, frmMain.CPLDManUninitialize());
+            frmMain player = UI.Get<frmMain>(Device(win, 0, 0), "PlayerForm");
+            Assert.True(player.IsDisposed || !player.Visible);
+            Assert.Equal(-1, player.mb86h55reb.pciNo);
+            string saved = File.ReadAllText(UI.Get<string>(Program.appSetting, "FileNameOfApSetting"));
+            Assert.Contains("/tmp/closing-test.plyr", saved);
+        }
     }
 }

@@ -1003,6 +1003,7 @@ namespace obralio
             // tglAudio
             // 
             this.tglAudio.Appearance = System.Windows.Forms.Appearance.Button;
+            this.tglAudio.AutoCheck = false;
             this.tglAudio.Enabled = false;
             this.tglAudio.ImageAlign = System.Drawing.ContentAlignment.TopCenter;
             this.tglAudio.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -1073,7 +1074,7 @@ namespace obralio
             // label6
             // 
             this.label6.AutoSize = true;
-            this.label6.Location = new System.Drawing.Point(8, 52);
+            this.label6.Location = new System.Drawing.Point(8, 58);
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(60, 12);
             this.label6.TabIndex = 87;
@@ -1086,7 +1087,7 @@ namespace obralio
             this.pnlDecStart.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.pnlDecStart.Location = new System.Drawing.Point(440, 362);
             this.pnlDecStart.Name = "pnlDecStart";
-            this.pnlDecStart.Size = new System.Drawing.Size(239, 70);
+            this.pnlDecStart.Size = new System.Drawing.Size(239, 76);
             this.pnlDecStart.TabIndex = 88;
             this.pnlDecStart.Text = "Start position";
             this.pnlDecStart.TabStop = false;
@@ -1166,7 +1167,7 @@ namespace obralio
             this.pnlFirmFile.Controls.Add(this.LblVersionCPLD);
             this.pnlFirmFile.Controls.Add(this.LblVersionFPGA);
             this.pnlFirmFile.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.pnlFirmFile.Location = new System.Drawing.Point(440, 436);
+            this.pnlFirmFile.Location = new System.Drawing.Point(440, 442);
             this.pnlFirmFile.Name = "pnlFirmFile";
             this.pnlFirmFile.Size = new System.Drawing.Size(239, 112);
             this.pnlFirmFile.TabIndex = 96;
