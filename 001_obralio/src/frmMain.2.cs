@@ -144,8 +144,8 @@ namespace obralio
                     CmbBoxVBRAvg.Items.Clear();
                     CmbBoxVBRPeak.Items.Clear();
 
-                    // 720x480 and 720x576 run from 2000 to 10000 in steps of 2000, which is 5 entries
-                    // each.
+                    // 720x480 and 720x576 run from 2000 to 10000 in steps of 2000, which is 5
+                    // entries each.
                     iMaximum = 10000;
                     iMinimum = 2000;
                     for (cbItem = iMinimum; cbItem <= iMaximum; cbItem += 2000)
@@ -171,8 +171,8 @@ namespace obralio
                 #endregion
             }
             // CBR and average start at the lowest entry, and peak starts at the third entry. For
-            // example, with the 6000-based lists peak becomes 10000. With the 1440x1080 list it becomes
-            // 6000, because 5000 sits at index 0.
+            // example, with the 6000-based lists peak becomes 10000. With the 1440x1080 list it
+            // becomes 6000, because 5000 sits at index 0.
             CmbBoxCBR.SelectedIndex = 0;
             CmbBoxVBRAvg.SelectedIndex = 0;
             CmbBoxVBRPeak.SelectedIndex = 2;
