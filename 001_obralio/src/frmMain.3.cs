@@ -99,10 +99,12 @@ namespace obralio
         private void rebootFirmToolStripMenuItem_Click(object sender, EventArgs e)
         {
             rtxtMsgArea.Clear();
-            // Same sequence as MasterFormReboot: reboot, processing mode, then reset.
+            // Same sequence as MasterFormReboot: reboot, processing mode, then reset. The version
+            // of the firmware just loaded (a typed file name takes effect here) is then shown.
             mb86h55reb.RebootFirm();
             SetScreenMode(ScreenMode.Processing);
             mb86h55reb.Reset();
+            ShowFirmVersion();
         }
 
         private void openCommandDialogCToolStripMenuItem_Click(object sender, EventArgs e)
