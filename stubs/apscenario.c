@@ -348,34 +348,32 @@ void ApSceNorbetraTerminate(int in_iChipNo)
 	UNLOCK();
 }
 
+/* An Init request: opens the stream and is answered once it is ready. */
+static void init_request(int no, NORBETRAProperty *prop, int encoding, int req)
+{
+	CHIP_OR_RETURN(no);
+	if (open_stream(c, prop, encoding)) {
+		request(c, req);
+	}
+	UNLOCK();
+}
+
 void ApSceNorbetraInitEnc(int in_iChipNo, NORBETRAProperty *prop, int *pids)
 {
 	(void)pids;
-	CHIP_OR_RETURN(in_iChipNo);
-	if (open_stream(c, prop, 1)) {
-		request(c, ReqInitEnc);
-	}
-	UNLOCK();
+	init_request(in_iChipNo, prop, 1, ReqInitEnc);
 }
 
 void ApSceNorbetraInitDec(int in_iChipNo, NORBETRAProperty *prop, int *pids)
 {
 	(void)pids;
-	CHIP_OR_RETURN(in_iChipNo);
-	if (open_stream(c, prop, 0)) {
-		request(c, ReqInitDec);
-	}
-	UNLOCK();
+	init_request(in_iChipNo, prop, 0, ReqInitDec);
 }
 
 void ApSceNorbetraInitStartPause(int in_iChipNo, NORBETRAProperty *prop, int *pids)
 {
 	(void)pids;
-	CHIP_OR_RETURN(in_iChipNo);
-	if (open_stream(c, prop, 0)) {
-		request(c, ReqInitStartPause);
-	}
-	UNLOCK();
+	init_request(in_iChipNo, prop, 0, ReqInitStartPause);
 }
 
 void ApSceNorbetraStartEnc(int in_iChipNo)
@@ -552,10 +550,11 @@ void ApSceRebootFirm(int in_iChipNo, FirmFileName *file)
 	} else if ((f = fopen(path, "rb")) == NULL || fread(words, 1, 16, f) != 16) {
 		char msg[1200];
 		int err = f == NULL ? errno : EIO;
+		const char *why = f == NULL ? strerror(err) : "shorter than 16 bytes";
 		if (f != NULL) {
 			fclose(f);
 		}
-		snprintf(msg, sizeof(msg), "%s: %s", path, f == NULL ? strerror(err) : "shorter than 16 bytes");
+		snprintf(msg, sizeof(msg), "%s: %s", path, why);
 		stub_set_error(ErrSys, "The firm file cannot be read.", err, msg, __FILE__, __LINE__);
 		post(c, APSCE_WM_APCMN_ERROR, 0, 0);
 	} else {

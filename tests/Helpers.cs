@@ -23,8 +23,6 @@ namespace obralio.Tests
 
         public static T Get<T>(object o, string name) { return (T)Get(o, name); }
 
-        public static void Set(object o, string name, object value) { o.GetType().GetField(name, All).SetValue(o, value); }
-
         public static object Call(object o, string name, params object[] args)
         {
             foreach (MethodInfo m in o.GetType().GetMethods(All))
@@ -35,7 +33,7 @@ namespace obralio.Tests
             throw new MissingMethodException(o.GetType().Name, name);
         }
 
-        static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, All) ?.Invoke(c, new object[] { e }); }
+        static void Raise(Control c, string method, EventArgs e) { typeof(Control).GetMethod(method, All).Invoke(c, new object[] { e }); }
 
         /// <summary>A mouse click: a check box toggles first, as it does for the user.</summary>
         public static void Click(Control c)

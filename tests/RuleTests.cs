@@ -103,7 +103,7 @@ namespace obralio.Tests
                 Message m = Message.Create(p.Handle, id, (IntPtr)wParam, (IntPtr)0x12);
                 string comment;
                 Mb86H55reb.AsyncEventResult r = board.OnMsg(ref m, out comment);
-                UI.Set(this, "lastComment", comment);
+                lastComment = comment;
                 return r;
             };
             Assert.Equal(Mb86H55reb.AsyncEventResult.UnknownEvent, msg(0x0400, 0));
