@@ -547,6 +547,7 @@ namespace obralio {
 			else {
 				txtFirmFile.Text = mb86h55reb.firmFileName;
 			}
+			txtFirmFile.Modified = false;
 			txtFirmFile.SelectAll();
 			txtFirmFile.ScrollToCaret();
 
@@ -567,6 +568,7 @@ namespace obralio {
 			else {
 				txtFirmFile.Text = mb86h55reb.firmFileName;
 			}
+			txtFirmFile.Modified = false;
 			txtFirmFile.SelectAll();
 			txtFirmFile.ScrollToCaret();
 
