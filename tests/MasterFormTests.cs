@@ -52,6 +52,8 @@ namespace obralio.Tests
             {
                 Assert.Equal(1, UI.Get<int>(win, "miInstalledCardNum"));
                 Assert.Equal("Bus 3 Codec 1", Row<Label>(win, 1, "LblInfo").Text);
+                // A label shorter than its font draws no text under Mono.
+                Assert.True(Row<Label>(win, 1, "LblInfo").Height > Row<Label>(win, 1, "LblInfo").Font.Height);
                 Assert.Equal("Device 1", Row<Button>(win, 1, "BtnSetting").Text);
                 Assert.False(Row<Button>(win, 0, "BtnStart").Enabled);
                 Assert.Equal("Bus 3 TX 0", UI.Get<Label>(Transmitter(win, 0, 0), "LblInfo").Text);

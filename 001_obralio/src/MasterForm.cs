@@ -608,10 +608,10 @@ namespace obralio
                                 // Set Device Info Label
                                 mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo = new Label();
                                 mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Width = 200;
-                                mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Height = 12;
-                                // Rows are 12 + 16 = 28 pixels apart. miRowCounter starts at 1, so
+                                mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Height = 14;
+                                // Rows are 14 + 14 = 28 pixels apart. miRowCounter starts at 1, so
                                 // the first device label sits at y = 28 in the panel.
-                                mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Location = new System.Drawing.Point(6, (mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Height + 16) * miRowCounter);
+                                mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Location = new System.Drawing.Point(6, (mCard[iValidCardCounter].Device[iDeviceCurr].LblInfo.Height + 14) * miRowCounter);
                                 unsafe
                                 {
                                     // Each card carries four 512-byte slots of device text. Device
@@ -745,12 +745,12 @@ namespace obralio
                                 // Set Transmitter Info Label
                                 mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo = new Label();
                                 mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Width = 200;
-                                mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Height = 12;
+                                mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Height = 14;
                                 // Transmitter rows sit 15 pixels lower than a device row with the
                                 // same counter. E.g. a card with two devices puts them at y 28 and
                                 // 56 and its transmitter on row 3 at 15 + 84 = 99. The next card,
                                 // after the spare row, starts on row 5 at y 140.
-                                mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Location = new System.Drawing.Point(6, 15 + (mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Height + 16) * miRowCounter);
+                                mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Location = new System.Drawing.Point(6, 15 + (mCard[iValidCardCounter].Transmitter[iDeviceCurr].LblInfo.Height + 14) * miRowCounter);
                                 unsafe
                                 {
                                     fixed (sbyte* p_ipTransmitterInfo = &CardList[iCardCurr].cTransmitterInfo[iDeviceCurr * MAX_BUFFER_SIZE])
