@@ -92,10 +92,10 @@ namespace obralio.Tests
         public static void Pump(int ms) { Pump(() => false, ms); }
 
         /// <summary>
-        /// Answers the next message box with the given button; its text is returned through the
-        /// returned holder once it has been answered.
+        /// Answers the next message box (or other dialog form) with the given button; its text is
+        /// returned through the returned holder once it has been answered.
         /// </summary>
-        public static string[] Answer(DialogResult result)
+        public static string[] Answer(DialogResult result, string form = "MessageBox")
         {
             string[] text = { null };
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
@@ -103,11 +103,11 @@ namespace obralio.Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f.GetType().Name.Contains("MessageBox") && f.Visible)
+                    if (f.GetType().Name.Contains(form) && f.Visible)
                     {
                         timer.Stop();
                         foreach (Control c in f.Controls) text[0] += c.Text;
-                        text[0] += Get(f, "msgbox_text") as string;
+                        text[0] += f.GetType().GetField("msgbox_text", All)?.GetValue(f) as string;
                         f.DialogResult = result;
                         return;
                     }

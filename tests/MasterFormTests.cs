@@ -77,6 +77,17 @@ namespace obralio.Tests
             Assert.Contains("Invalid card category.", Messages(win));
             Assert.Contains("Device not found.", Messages(win));
             Close(win);
+            // A card with no devices: its transmitter row only, and the next card still loads.
+            win = Start("1:3:0:1,1:4:1:0");
+            try
+            {
+                Assert.Equal(2, UI.Get<int>(win, "miInstalledCardNum"));
+                Assert.Equal(0, UI.Get<frmMain>(Device(win, 1, 0), "PlayerForm").mb86h55reb.pciNo);
+            }
+            finally
+            {
+                Close(win);
+            }
         }
 
         [Fact]

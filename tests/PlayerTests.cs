@@ -72,7 +72,7 @@ namespace obralio.Tests
             UI.Get<ToolStripComboBox>(p, "cmbBoardSelection").SelectedIndex = 1;
             Assert.Equal(frmMain.ScreenMode.Processing, Mode(p));
             Assert.True(WaitMode(frmMain.ScreenMode.Idle));
-            Assert.Equal(0, p.mb86h55reb.pciNo);
+            Assert.Equal(1, p.mb86h55reb.pciNo);
         }
 
         [Fact]

@@ -413,23 +413,22 @@ namespace obralio
 
             this.Text = mstrFormTitle + " V2.00 A Ver";
 
-            // Get the addresses that receive the card list.
-            unsafe
-            {
-                fixed (int* p_piCardNum = &miInstalledCardNum)
-                {
-                    p_ipCardNumAddr = (IntPtr)p_piCardNum;
-                }
-                fixed (int* p_piCardListAddr = &miCardListAddress)
-                {
-                    p_ipCardListStructAddr = (IntPtr)p_piCardListAddr;
-                }
-            }
-
             CardList_T[] CardList;
             DeviceManResult_T DeviceManResult;
 
-            DeviceManResult = DeviceManGetCardList(p_ipCardNumAddr, p_ipCardListStructAddr);
+            // Get the addresses that receive the card list; both stay pinned until the call has
+            // written through them.
+            unsafe
+            {
+                fixed (int* p_piCardNum = &miInstalledCardNum)
+                fixed (int* p_piCardListAddr = &miCardListAddress)
+                {
+                    p_ipCardNumAddr = (IntPtr)p_piCardNum;
+                    p_ipCardListStructAddr = (IntPtr)p_piCardListAddr;
+
+                    DeviceManResult = DeviceManGetCardList(p_ipCardNumAddr, p_ipCardListStructAddr);
+                }
+            }
 
             // Only NO_CARD and codes not listed here end the load at this point. Every other error
             // is logged, and loading goes on to the card count check below.
@@ -869,17 +868,24 @@ namespace obralio
             		return;
             }
 
-            // Header labels are centred over card 0, device 0, so that device must exist. E.g. a
+            // Header labels are centred over card 0, device 0, when that device exists. E.g. a
             // 63-pixel-wide header over the 200-wide info label lands at 6 + (200 - 63) / 2 = 74.
-            LblDeviceInfo.Location = new System.Drawing.Point(mCard[0].Device[0].LblInfo.Location.X + (mCard[0].Device[0].LblInfo.Width - LblDeviceInfo.Width) / 2, LblDeviceInfo.Location.Y);
-            LblVideoSource.Location = new System.Drawing.Point(mCard[0].Device[0].CmbBoxVideoSource.Location.X + (mCard[0].Device[0].CmbBoxVideoSource.Width - LblVideoSource.Width) / 2, LblVideoSource.Location.Y);
-            LblSetting.Location = new System.Drawing.Point(mCard[0].Device[0].BtnSetting.Location.X + (mCard[0].Device[0].BtnSetting.Width - LblSetting.Width) / 2, LblSetting.Location.Y);
-            LblOperation.Location = new System.Drawing.Point(mCard[0].Device[0].BtnStart.Location.X + (mCard[0].Device[0].BtnStart.Width + mCard[0].Device[0].BtnStop.Width + mCard[0].Device[0].BtnReboot.Width - LblOperation.Width) / 2, LblOperation.Location.Y);
+            if (mCard[0].iDeviceNum > 0)
+            {
+                LblDeviceInfo.Location = new System.Drawing.Point(mCard[0].Device[0].LblInfo.Location.X + (mCard[0].Device[0].LblInfo.Width - LblDeviceInfo.Width) / 2, LblDeviceInfo.Location.Y);
+                LblVideoSource.Location = new System.Drawing.Point(mCard[0].Device[0].CmbBoxVideoSource.Location.X + (mCard[0].Device[0].CmbBoxVideoSource.Width - LblVideoSource.Width) / 2, LblVideoSource.Location.Y);
+                LblSetting.Location = new System.Drawing.Point(mCard[0].Device[0].BtnSetting.Location.X + (mCard[0].Device[0].BtnSetting.Width - LblSetting.Width) / 2, LblSetting.Location.Y);
+                LblOperation.Location = new System.Drawing.Point(mCard[0].Device[0].BtnStart.Location.X + (mCard[0].Device[0].BtnStart.Width + mCard[0].Device[0].BtnStop.Width + mCard[0].Device[0].BtnReboot.Width - LblOperation.Width) / 2, LblOperation.Location.Y);
+            }
 
             for (iCardCurr = 0; iCardCurr < miInstalledCardNum; iCardCurr++)
             {
-                // Source to open HD_CapPlayer's source.
+                // Source to open HD_CapPlayer's source; a card with no devices has none.
                 // Note: Must to create window or captrue fail.
+                if (mCard[iCardCurr].iDeviceNum == 0)
+                {
+                    continue;
+                }
                 mCard[iCardCurr].Device[0].PlayerForm.Visible = true;
                 if (mCard[iCardCurr].iCategory != (int)HDCapMgr.Category.Generic)
                 {

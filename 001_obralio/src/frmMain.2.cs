@@ -1079,7 +1079,7 @@ namespace obralio
                     case DialogResult.No:
                         break;
                     case DialogResult.Yes:
-                        if (saveFileDialogSetting.ShowDialog() == DialogResult.OK && !SaveSetting(saveFileDialogSetting.FileName))
+                        if (saveFileDialogSetting.ShowDialog() != DialogResult.OK || !SaveSetting(saveFileDialogSetting.FileName))
                         {
                             return false;
                         }

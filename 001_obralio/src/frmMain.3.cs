@@ -16,6 +16,8 @@ namespace obralio
             rtxtMsgArea.Clear();
 
             mb86h55reb.Close();
+            // The picked board is the one this window opens and drives from now on.
+            miChipNo = iBoardSelectionIdx;
             // DirectShow mode is applied after Close and before Open, so it takes effect for the
             // new session.
             mb86h55reb.DirectShowEnabled(miChipNo, mbDirectShowEnabled);
