@@ -601,22 +601,26 @@ namespace Mb86H55rebDll
             miChipNo    = pciNoArg ;
 
             bool flag = false;
+            Mutex mutex = null;
             try {
                 // The named mutex is global across sessions and keyed by product name plus slot,
                 // so a second process that opens the same slot gets flag == false and is turned
                 // away. The mutex is created already owned, which is why Close and the failure
                 // path call ReleaseMutex from this thread.
-                PciNoMutex = new Mutex( true , "Global\\" + Application.ProductName + pciNoArg.ToString() , out flag ) ; }
+                mutex = new Mutex( true , "Global\\" + Application.ProductName + pciNoArg.ToString() , out flag ) ; }
             catch {
                 flag = false;
             }
             // On refusal the instance is put back to the unopened state (miChipNo = -1), so the
-            // per-slot properties fall back to their defaults.
+            // per-slot properties fall back to their defaults. The refused handle is closed, and
+            // the slot keeps its owner's mutex.
             if ( !flag ) {
                 // 既にほかのアプリケーションで占有中
-                PciNoMutex  = null ;
+                if ( mutex != null ) {
+                    mutex.Close() ; }
                 miChipNo    = -1 ;
                 return(false) ; }
+            PciNoMutex  = mutex ;
 
             string cur = Environment.CurrentDirectory;
             // The current directory is pointed at the application folder only for the length of
@@ -642,9 +646,9 @@ namespace Mb86H55rebDll
             _pciNo[miChipNo]     = pciNoArg ;
             UInt16[] firmVersion = new UInt16[8];
             ApSceGetFirmVersion( miChipNo , firmVersion);
-            // The audio part is bits 4-7 of word 3. For example, a word of 0x0053 gives 0x0053 >>
-            // 4 = 0x0005. The shift is applied to the stored value, so the two assignments must
-            // stay in this order.
+            // The audio part is word 3 without its low four bits, as frmMain's audio table reads
+            // it. For example, a word of 0x8010 gives 0x8010 >> 4 = 0x0801. The shift is applied
+            // to the stored value, so the two assignments must stay in this order.
             FirmVersionAudioPart = firmVersion[3]; // ファームAudio_Part部 bit[4-7]
             FirmVersionAudioPart = (ushort)(FirmVersionAudioPart >> 4);
             // Only the low byte of word 2 is kept. For example, 0x1241 & 0xFF = 0x41.
@@ -668,13 +672,13 @@ namespace Mb86H55rebDll
         public void Close()
         {
             if ( 0 <= miChipNo && miChipNo < APCMN_FD_MAX ) {
-                // The mutex is released before ApSceNorbetraTerminate, so another process can claim the
-                // slot while termination is still under way.
+                // ApSceNorbetraTerminate runs before the mutex is released, so no other process can
+                // claim the slot while termination is still under way.
+                ApSceNorbetraTerminate(miChipNo);
                 if ( PciNoMutex != null ) {
                     PciNoMutex.ReleaseMutex() ;
                     PciNoMutex.Close() ; }
                 PciNoMutex  = null ;
-                ApSceNorbetraTerminate(miChipNo);
                 _pciNo[miChipNo] = -1 ;
                 miChipNo    = -1 ;
             } //<--- if ( 0 <= miChipNo && miChipNo < APCMN_FD_MAX ) {
