@@ -6,7 +6,7 @@ namespace obralio
 
         /// <summary>
         /// The player window's controls. The fields are declared in frmMain.cs and Dispose is in
-        /// frmMain.3.cs.
+        /// frmMain.ControlsAndMasterForm.cs.
         /// </summary>
         private void InitializeComponent()
         {
