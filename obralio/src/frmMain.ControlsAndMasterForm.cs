@@ -40,7 +40,7 @@ namespace obralio
 
                 // Only this exact pair of IDs selects the H56 format lists. Any other combination
                 // uses the standard lists.
-                if (Mb86H55rebDll.Mb86H55reb.SubsystemId == 0xFFFF && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == 0x0041)
+                if (Mb86H55rebDll.Mb86H55reb.SubsystemId == Mb86H55rebDll.Mb86H55reb.SUBSYSTEM_ID_HDMI && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == Mb86H55rebDll.Mb86H55reb.LSI_VERSION_H56)
                 {
                     cmbEncInputVideoFormat.DataSource = NorbetraH264VideoFormatEncStrH56;
                     cmbDecInputVideoFormat.DataSource = DecH264VideoFormatStrH56;
@@ -270,7 +270,7 @@ namespace obralio
                 int uiVbrAvgTmp = 0;
                 // Bitrates range from 0 to 65535. A failed parse or range check cancels validation
                 // and keeps focus here.
-                if (SetUnsignedVal((TextBox)sender, ref uiVbrAvgTmp, 65535))
+                if (SetUnsignedVal((TextBox)sender, ref uiVbrAvgTmp, Mb86H55rebDll.Mb86H55reb.MAX_BITRATE))
                 {
                     // Average may not exceed the current peak. With average 6000 and peak 8000,
                     // entering 10000 here is refused until peak is first raised to 10000 or more.
@@ -295,7 +295,7 @@ namespace obralio
             if (((TextBox)sender).Modified)
             {
                 int uiVbrPeakTmp = 0;
-                if (SetUnsignedVal((TextBox)sender, ref uiVbrPeakTmp, 65535))
+                if (SetUnsignedVal((TextBox)sender, ref uiVbrPeakTmp, Mb86H55rebDll.Mb86H55reb.MAX_BITRATE))
                 {
                     // Peak may not fall below the current average, the mirror of the average
                     // check. Cancelling keeps focus in this box until a valid value is entered.
@@ -319,7 +319,7 @@ namespace obralio
             if (((TextBox)sender).Modified)
             {
                 int uiCbrTmp = 0;
-                if (SetUnsignedVal((TextBox)sender, ref uiCbrTmp, 65535))
+                if (SetUnsignedVal((TextBox)sender, ref uiCbrTmp, Mb86H55rebDll.Mb86H55reb.MAX_BITRATE))
                 {
                     mb86h55reb.h264VideoBitrateCbr = uiCbrTmp;
                     UpdateEncBitrateTxt();
@@ -334,7 +334,7 @@ namespace obralio
             if (((TextBox)sender).Modified)
             {
                 int uiSysRateTmp = 0;
-                if (SetUnsignedVal((TextBox)sender, ref uiSysRateTmp, 65535))
+                if (SetUnsignedVal((TextBox)sender, ref uiSysRateTmp, Mb86H55rebDll.Mb86H55reb.MAX_BITRATE))
                 {
                     mb86h55reb.h264SystemBitrate = uiSysRateTmp;
                     UpdateEncBitrateTxt();
@@ -348,10 +348,9 @@ namespace obralio
         {
             if (((TextBox)sender).Modified)
             {
-                // A transport-stream PID is 13 bits wide, hence the 8191 limit. Slots in h264Pids:
-                // 0 video, 1 audio, 2 PMT, 3 SIT, 4 PCR. The value is written straight into the
-                // array slot.
-                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[0], 8191);
+                // A transport-stream PID is 13 bits wide, hence the MAX_PID_VALUE (8191) limit. The
+                // value is written straight into the array slot.
+                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[(int)Mb86H55rebDll.Mb86H55reb.PidTypeEnum.EnmPidVideo], Mb86H55rebDll.Mb86H55reb.MAX_PID_VALUE);
             }
         }
 
@@ -359,7 +358,7 @@ namespace obralio
         {
             if (((TextBox)sender).Modified)
             {
-                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[1], 8191);
+                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[(int)Mb86H55rebDll.Mb86H55reb.PidTypeEnum.EnmPidAudio], Mb86H55rebDll.Mb86H55reb.MAX_PID_VALUE);
             }
         }
 
@@ -367,7 +366,7 @@ namespace obralio
         {
             if (((TextBox)sender).Modified)
             {
-                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[2], 8191);
+                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[(int)Mb86H55rebDll.Mb86H55reb.PidTypeEnum.EnmPidPmt], Mb86H55rebDll.Mb86H55reb.MAX_PID_VALUE);
             }
         }
 
@@ -375,7 +374,7 @@ namespace obralio
         {
             if (((TextBox)sender).Modified)
             {
-                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[3], 8191);
+                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[(int)Mb86H55rebDll.Mb86H55reb.PidTypeEnum.EnmPidSit], Mb86H55rebDll.Mb86H55reb.MAX_PID_VALUE);
             }
         }
 
@@ -383,7 +382,7 @@ namespace obralio
         {
             if (((TextBox)sender).Modified)
             {
-                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[4], 8191);
+                e.Cancel = !SetUnsignedVal((TextBox)sender, ref mb86h55reb.h264Pids[(int)Mb86H55rebDll.Mb86H55reb.PidTypeEnum.EnmPidPcr], Mb86H55rebDll.Mb86H55reb.MAX_PID_VALUE);
             }
         }
         #endregion

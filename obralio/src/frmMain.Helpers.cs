@@ -66,7 +66,7 @@ namespace obralio {
 		private void SelectVideoFormatCombobox( ComboBox cmb, int fval, int rval ) {
 			Mb86H55reb.NORBETRAVideoFormatEnum[] formats = H264VideoFormatEncEnms;
 			Mb86H55reb.NORBETRAVideoFrameEnum[] frames = H264VideoFrameEncEnms;
-			if ( Mb86H55reb.SubsystemId == 0xFFFF && Mb86H55reb.FirmLSIVersion == 0x41 ) { // HDMI board, MB86H56
+			if ( Mb86H55reb.SubsystemId == Mb86H55reb.SUBSYSTEM_ID_HDMI && Mb86H55reb.FirmLSIVersion == Mb86H55reb.LSI_VERSION_H56 ) {
 				formats = H264VideoFormatEncEnmsH56;
 				frames = H264VideoFrameEncEnmsH56;
 			}
@@ -347,8 +347,8 @@ namespace obralio {
 		}
 
 		private void SetBitrateString( TextBox txt, int val ) {
-			// -1 is the marker for a failed bitrate calculation.
-			if ( val != -1 ) {
+			// BITRATE_INVALID_VAL marks a failed bitrate calculation.
+			if ( val != Mb86H55reb.BITRATE_INVALID_VAL ) {
 				txt.Text = val.ToString();
 				txt.ForeColor = Color.FromKnownColor( KnownColor.WindowText );
 			}
@@ -605,18 +605,18 @@ namespace obralio {
 
 		
 		private void ShowInputRoute() {
-			if ( Mb86H55reb.SubsystemId == 0xFFFF ) {
-				if ( Mb86H55reb.FirmLSIVersion == 0x40 ) {
+			if ( Mb86H55reb.SubsystemId == Mb86H55reb.SUBSYSTEM_ID_HDMI ) {
+				if ( Mb86H55reb.FirmLSIVersion == Mb86H55reb.LSI_VERSION_H55 ) {
 					txtEncInputRoute.Text = "HDMI(MB86H55)";
 				}
-				else if ( Mb86H55reb.FirmLSIVersion == 0x41 ) {
+				else if ( Mb86H55reb.FirmLSIVersion == Mb86H55reb.LSI_VERSION_H56 ) {
 					txtEncInputRoute.Text = "HDMI(MB86H56)";
 				}
 				else {
 					txtEncInputRoute.Text = "";
 				}
 			}
-			else if ( Mb86H55reb.SubsystemId == 0xFFFE ) {
+			else if ( Mb86H55reb.SubsystemId == Mb86H55reb.SUBSYSTEM_ID_ADDA ) {
 				txtEncInputRoute.Text = "Analog board";
 			}
 			else {

@@ -22,11 +22,11 @@ namespace obralio
 
             ComboBox cmb = (ComboBox)sender;
 
-            // The H56 format and frame tables are used only when the subsystem id is 0xffff and
-            // the firmware LSI version is 65. Otherwise the standard tables apply. Both pairs are
+            // The H56 format and frame tables are used only on the HDMI board with MB86H56
+            // firmware. Otherwise the standard tables apply. Both pairs are
             // indexed by the combobox position, so each table must list its entries in the same
             // order as the combobox items.
-            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == 0xffff && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == 65)
+            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == Mb86H55rebDll.Mb86H55reb.SUBSYSTEM_ID_HDMI && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == Mb86H55rebDll.Mb86H55reb.LSI_VERSION_H56)
             {
                 mb86h55reb.h264VideoFormat = H264VideoFormatEncEnmsH56[cmb.SelectedIndex];
                 mb86h55reb.h264VideoFrame = H264VideoFrameEncEnmsH56[cmb.SelectedIndex];
@@ -348,7 +348,7 @@ namespace obralio
             if (((TextBox)sender).Modified)
             {
                 int tmp = 0;
-                if (SetUnsignedVal((TextBox)sender, ref tmp, 128, 512))
+                if (SetUnsignedVal((TextBox)sender, ref tmp, Mb86H55rebDll.Mb86H55reb.MIN_AUDIO_BITRATE_VBR, Mb86H55rebDll.Mb86H55reb.MAX_AUDIO_BITRATE_VBR))
                 {
                     //入力値が、最大値よりも大きいとき、エラー
                     if (tmp > mb86h55reb.h264AudioBitratePeak)
@@ -377,7 +377,7 @@ namespace obralio
             if (((TextBox)sender).Modified)
             {
                 int tmp = 0;
-                if (SetUnsignedVal((TextBox)sender, ref tmp, 128, 512))
+                if (SetUnsignedVal((TextBox)sender, ref tmp, Mb86H55rebDll.Mb86H55reb.MIN_AUDIO_BITRATE_VBR, Mb86H55rebDll.Mb86H55reb.MAX_AUDIO_BITRATE_VBR))
                 {
                     //入力値が、最小値よりも小さいとき、エラー
                     if (tmp < mb86h55reb.h264AudioBitrateAverage)
@@ -476,7 +476,7 @@ namespace obralio
         private void cmbDecInputVideoFormat_SelectedIndexChanged(object sender, EventArgs e)
         {
             // This uses the same firmware test as encode, with the decode-side tables.
-            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == 0xffff && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == 65)
+            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == Mb86H55rebDll.Mb86H55reb.SUBSYSTEM_ID_HDMI && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == Mb86H55rebDll.Mb86H55reb.LSI_VERSION_H56)
             {
                 mb86h55reb.h264VideoFormat = H264VideoFormatDecEnmsH56[cmbDecInputVideoFormat.SelectedIndex];
                 mb86h55reb.h264VideoFrame = H264VideoFrameDecEnmsH56[cmbDecInputVideoFormat.SelectedIndex];

@@ -382,7 +382,7 @@ namespace obralio
             Size = new Size(699, 676);
 
 			// H264 or H56
-            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == 0xffff && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == 0x41) // 0x41 : H56 firmware LSI version value :
+            if (Mb86H55rebDll.Mb86H55reb.SubsystemId == Mb86H55rebDll.Mb86H55reb.SUBSYSTEM_ID_HDMI && Mb86H55rebDll.Mb86H55reb.FirmLSIVersion == Mb86H55rebDll.Mb86H55reb.LSI_VERSION_H56)
             {
 				// For MB86H55/56
                 cmbEncInputVideoFormat.DataSource = NorbetraH264VideoFormatEncStrH56;
@@ -552,7 +552,7 @@ namespace obralio
             }
 
             // Record only mode
-            if (miCategory == 20526)
+            if (miCategory == (int)HDCapMgr.Category.Generic)
             {
                 tabSettings.TabPages.Remove(tabPageDec);
             }
