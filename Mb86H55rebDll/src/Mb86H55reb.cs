@@ -336,7 +336,7 @@ namespace Mb86H55rebDll
         ///////////////////////////////////
         #endregion
 
-        #region meid
+        #region member variables
         ////////////////////////////////
         // メンバ変数
         [XmlIgnore]
@@ -917,10 +917,9 @@ namespace Mb86H55rebDll
                     {
                         ApCmnErrInfo errInfo = new ApCmnErrInfo();
                         ApCmnErrGetInfo(out errInfo);
-                        IntPtr aa = m.WParam;
                         // A WParam of 0 marks the H.264 file. Any other value is reported as the
                         // MPEG2 file.
-                        if(aa.ToInt32() == 0)
+                        if(m.WParam.ToInt32() == 0)
                         {
                             comment = "It cannot access the H.264 stream file. \r\n(";
                         }

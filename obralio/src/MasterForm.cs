@@ -402,7 +402,7 @@ namespace obralio
         {
             int iCardCurr = 0;      // current card counter.
             int iDeviceCurr = 0;    // current device counter
-            int iResolution = 0;
+            int iVideoSource = 0;
             int iValidCardCounter = 0;  // Valid card counter.
 
             string strDeviceInfo = string.Empty;        // Buffer device information.
@@ -647,9 +647,9 @@ namespace obralio
                                         // and 0 to 3 for noname. Each item's value equals its
                                         // index, and the index is what gets sent as the source
                                         // number.
-                                        for (iResolution = 0; iResolution < 2; iResolution++)
+                                        for (iVideoSource = 0; iVideoSource < 2; iVideoSource++)
                                         {
-                                            mCard[iValidCardCounter].Device[iDeviceCurr].CmbBoxVideoSource.Items.Add(iResolution);
+                                            mCard[iValidCardCounter].Device[iDeviceCurr].CmbBoxVideoSource.Items.Add(iVideoSource);
                                         }
 
                                         // serberus keeps the items but hides the combo, so its
@@ -662,9 +662,9 @@ namespace obralio
 
                                         break;
                                     case (int)HDCapMgr.Category.noname:
-                                        for (iResolution = 0; iResolution < 4; iResolution++)
+                                        for (iVideoSource = 0; iVideoSource < 4; iVideoSource++)
                                         {
-                                            mCard[iValidCardCounter].Device[iDeviceCurr].CmbBoxVideoSource.Items.Add(iResolution);
+                                            mCard[iValidCardCounter].Device[iDeviceCurr].CmbBoxVideoSource.Items.Add(iVideoSource);
                                         }
                                         break;
                                     // Generic cards get a hidden, empty combo.
@@ -774,9 +774,9 @@ namespace obralio
                                         // Transmitter combos list 0 to 3 for these categories,
                                         // where items 2 and 3 stand for sources 4 and 5. noname
                                         // lists 0 to 7, mapped one to one.
-                                        for (iResolution = 0; iResolution < 4; iResolution++)
+                                        for (iVideoSource = 0; iVideoSource < 4; iVideoSource++)
                                         {
-                                            mCard[iValidCardCounter].Transmitter[iDeviceCurr].CmbBoxVideoSource.Items.Add(iResolution);
+                                            mCard[iValidCardCounter].Transmitter[iDeviceCurr].CmbBoxVideoSource.Items.Add(iVideoSource);
                                         }
                                         if (mCard[iValidCardCounter].iCategory == (int)HDCapMgr.Category.serberus)
                                         {
@@ -785,9 +785,9 @@ namespace obralio
                                         }
                                         break;
                                     case (int)HDCapMgr.Category.noname:
-                                        for (iResolution = 0; iResolution < 8; iResolution++)
+                                        for (iVideoSource = 0; iVideoSource < 8; iVideoSource++)
                                         {
-                                            mCard[iValidCardCounter].Transmitter[iDeviceCurr].CmbBoxVideoSource.Items.Add(iResolution);
+                                            mCard[iValidCardCounter].Transmitter[iDeviceCurr].CmbBoxVideoSource.Items.Add(iVideoSource);
                                         }
                                         break;
                                     default:
@@ -1002,7 +1002,7 @@ namespace obralio
                             // MasterForm_SetScreenMode once the player reports.
                             mCard[iCardCurr].Device[iDeviceCurr].BtnStart.Enabled = true;
                             mCard[iCardCurr].Device[iDeviceCurr].BtnReboot.Enabled = true;
-                            mCard[iCardCurr].Device[iDeviceCurr].bIsLoaded = true; ;
+                            mCard[iCardCurr].Device[iDeviceCurr].bIsLoaded = true;
 
                             frmMain.CPLDManResult_T eCPLDManResult;
                             switch (mCard[iCardCurr].iCategory)

@@ -33,7 +33,7 @@ namespace obralio
             if (mbIsMb86h55rebOpened)
             {
                 // Format and frame are read before the format lists are rebound and written back
-                // afterwards, so the rebinding at 44-50 cannot leave the board on a different
+                // afterwards, so rebinding the format lists cannot leave the board on a different
                 // format than it had.
                 int iH264VideoFormat = (int)mb86h55reb.h264VideoFormat;
                 int iH264VideoFrame = (int)mb86h55reb.h264VideoFrame;
@@ -397,12 +397,12 @@ namespace obralio
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                d += value;
+                mb86h55rebEventHandlers += value;
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                d -= value;
+                mb86h55rebEventHandlers -= value;
             }
         }
 

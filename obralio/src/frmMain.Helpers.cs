@@ -373,7 +373,7 @@ namespace obralio {
 
 			UpdateScreenAfterEvents( result, comment );
 
-			d( miChipNo, ref m, result, comment, mb86h55reb.isStreamRunning );
+			mb86h55rebEventHandlers( miChipNo, ref m, result, comment, mb86h55reb.isStreamRunning );
 		}
 
 		private void UpdateScreenAfterEvents( Mb86H55reb.AsyncEventResult result, string comment ) {
@@ -393,8 +393,7 @@ namespace obralio {
 					// following CommandFinished event arrives.
 					isRepeatOperation = option.IsRepeat;
 					if ( !isRepeatOperation ) {
-						string msg = "Finished decoding";
-						ShowMsgBox( msg, MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+						ShowMsgBox( "Finished decoding", MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 					}
 					mb86h55reb.Reset();
 					break;
@@ -461,7 +460,7 @@ namespace obralio {
 			// for the other formats.
 			if ( mb86h55reb.h264AudioFormat !=
 				Mb86H55reb.AudioFormatEnum.EnmAudioFmtAac ) {
-				SelectCombobox( cmbEncOutputAudioBitrate, ( int )mb86h55reb.h264AudioBitrateCbrs[( int )mb86h55reb.h264AudioFormat] );
+				SelectCombobox( cmbEncOutputAudioBitrate, mb86h55reb.h264AudioBitrateCbrs[( int )mb86h55reb.h264AudioFormat] );
 			}
 
 			SelectCombobox( cmbEncOutputRoute, ( int )mb86h55reb.h264Route, cmbEncOutputRoute.Tag );
@@ -735,10 +734,6 @@ namespace obralio {
 		/// closed.
 		/// </summary>
 		private DialogResult ShowMsgBox( string msg, MessageBoxButtons b, MessageBoxIcon i ) {
-
-			Control focusWindow;
-
-			focusWindow = ActiveControl;
 
 			return MessageBox.Show( this, msg, "obralio", b, i );
 		}

@@ -329,12 +329,12 @@ namespace obralio
         {
             // The array is edited and then assigned back through the property, so the setter
             // always sees the change.
-            int[] i = mb86h55reb.h264AudioBitrateCbrs;
+            int[] audioBitrateCbrs = mb86h55reb.h264AudioBitrateCbrs;
             // The slot is indexed by the audio format's enum value, which must equal the 0/1/2
             // slot order used above. Val reads the leading number of the text, so "192" and "192
             // kbps" both give 192.
-            i[(int)mb86h55reb.h264AudioFormat] = (int)Microsoft.VisualBasic.Conversion.Val(cmbEncOutputAudioBitrate.Text);
-            mb86h55reb.h264AudioBitrateCbrs = i;
+            audioBitrateCbrs[(int)mb86h55reb.h264AudioFormat] = (int)Microsoft.VisualBasic.Conversion.Val(cmbEncOutputAudioBitrate.Text);
+            mb86h55reb.h264AudioBitrateCbrs = audioBitrateCbrs;
             UpdateEncBitrateTxt();
         }
 
@@ -702,7 +702,7 @@ namespace obralio
                     // The start offset is proportional to the slider position. For a
                     // 1,000,000-byte file with the slider at 25 of 100, it is 250,000. The long
                     // arithmetic keeps large files from overflowing.
-                    startFilePos = filesize * (long)sldDecStart.Value / (long)sldDecStart.Maximum;
+                    startFilePos = filesize * sldDecStart.Value / sldDecStart.Maximum;
                 }
                 //デコードストリームの再生開始ポジション
                 mb86h55reb.startPosition = (ulong)startFilePos;
@@ -804,7 +804,7 @@ namespace obralio
                 {
                     FileInfo fileInfo = new FileInfo(txtDecInputFile.Text);
                     long filesize = fileInfo.Length;
-                    startFilePos = filesize * (long)sldDecStart.Value / (long)sldDecStart.Maximum;
+                    startFilePos = filesize * sldDecStart.Value / sldDecStart.Maximum;
                 }
                 //デコードストリームの再生開始ポジション
                 mb86h55reb.startPosition = (ulong)startFilePos;

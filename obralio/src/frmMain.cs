@@ -157,7 +157,7 @@ namespace obralio
 		private bool	mbDirectShowEnabled = false;
         private bool mbIsMb86h55rebOpened = false;
 		private int		miCategory;
-		private Mb86H55rebEventHandler d;
+		private Mb86H55rebEventHandler mb86h55rebEventHandlers;
         private IContainer components;
         private CheckBox tglEncode;
         private CheckBox tglDecode;
